@@ -196,10 +196,10 @@ namespace Plugin
 				if(adv.Actived && !adv.isInitializer())
 				{
 					adv.Initializate(this.EventInterstitialPriority);
-					// A network is registered in the general map only if its initialisation
-					// succeeded during this call.
-					if (adv.Actived && adv.isInitializer()) { this.m_advertisings.Add(adv.Id, adv); }
 				}
+				// The map is rebuilt on every call, so a network is registered whenever its
+				// initialisation has succeeded, in this call or an earlier one.
+				if (adv.Actived && adv.isInitializer()) { this.m_advertisings.Add(adv.Id, adv); }
 			}
 
 			this.m_advertisingsInterstitial = new Dictionary<int, IAdvertisingInterstitial>();
@@ -236,6 +236,8 @@ namespace Plugin
 			// JSON is parsed straight away instead.
 			if(!debugRequestPriority && useWebService && this.m_requestPriority == null) { this.m_requestPriority = new RequestPriority (WebService.VERSION, new RequestListener (this.RequestPrioritySucces, this.RequestPriorityFailed)); }
 			if(debugRequestPriority) { RequestPrioritySucces(requestPriority); }
+			// Without the web service nothing answers, so the shows must not wait for it.
+			if(!useWebService) { this.m_waitWebService = true; }
 
 
 			this.m_initializate = true;
@@ -297,7 +299,7 @@ namespace Plugin
 								{
 									if((jsonData).ContainsKey(adv.Value.TrackingCode) && jsonData[adv.Value.TrackingCode] != null) 
 									{ 
-										Plugin.Tracking track = new Plugin.Tracking();
+										Tracking track = new Tracking();
 
 										// A tracking value may arrive as either a string or a
 										// number. Both forms are normalised to a string, and "0",
@@ -863,14 +865,14 @@ namespace Plugin
 
 		private bool isConnectedNetworkAndType(out int type)
 		{
-			Plugin.Utility.NetworkInfo info = Plugin.Utility.Connectivity.getActiveNetworkInfo();
+			Utility.NetworkInfo info = Utility.Connectivity.getActiveNetworkInfo();
 			type = info != null ? info.getType() : 0;
-			return Plugin.Utility.Connectivity.isNetworkConnected();
+			return Utility.Connectivity.isNetworkConnected();
 		}
 
 		private bool isConnectedNetwork()
 		{
-			return Plugin.Utility.Connectivity.isNetworkConnected();
+			return Utility.Connectivity.isNetworkConnected();
 		}
 
 		#endregion 

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using Parse;
 using Plugin;
 
 public class ShowBanner : MonoBehaviour
