@@ -198,6 +198,7 @@ namespace Plugin
 					m_banner.Destroy();
 				}
                 m_showBanner = false;
+                m_availableBanner = false;
                 updateOverlap();
 
 				m_banner = new BannerView(AdMobileBannerId, sizeBanner, (GoogleMobileAds.Api.AdPosition)positionBanner);

@@ -32,8 +32,8 @@ public static class Vungle
 			if (onAdStartedEvent != null) onAdStartedEvent();
 			if (onAdViewedEvent != null) onAdViewedEvent(viewed, VIDEO_SECONDS);
 			if (onAdEndedEvent != null) onAdEndedEvent();
+			Cache();
 		});
-		Cache();
 	}
 
 	/// <summary>
