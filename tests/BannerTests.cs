@@ -12,7 +12,7 @@ public class BannerTests : Scene
 	private void StartAdMobile(BannerPosition position)
 	{
 		GameObject go = Build(out m_advertising, Advertising.ADMOBILE);
-		m_adMobile = go.GetComponent<AdvertisingAdMobile>();
+		m_adMobile = go.GetComponents<AdvertisingAdMobile>()[0];
 		m_adMobile.positionBanner = position;
 		m_adMobile.disabledOverlapBanner = true;
 		Start(go);

@@ -38,6 +38,21 @@ public class WebServiceTests : Scene
 		}
 	}
 
+	[Theory]
+	[InlineData(23, 2)]
+	[InlineData(24, 1)]
+	public void RemoteTrackingSampleHonoursTheApiLevel(int build, int requests)
+	{
+		using (WebServer server = new WebServer("{\"PRIORIDAD\":[{\"BV\":" + build + ",\"SS2\":\"1,1,1\"}]}"))
+		{
+			Advertising advertising;
+			GameObject go = Build(out advertising, Advertising.SUPERSONIC);
+			server.Serve(go, advertising);
+			Start(go);
+			Assert.Equal(requests, server.Requests.Count);
+		}
+	}
+
 	[Fact]
 	public void DebugModeReadsTheInspectorJson()
 	{

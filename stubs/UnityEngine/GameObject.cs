@@ -33,12 +33,6 @@ namespace UnityEngine
 			return component;
 		}
 
-		public T GetComponent<T>()
-		{
-			T[] found = GetComponents<T>();
-			return found.Length > 0 ? found[0] : default(T);
-		}
-
 		public T[] GetComponents<T>()
 		{
 			List<T> found = new List<T>();

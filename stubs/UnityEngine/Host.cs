@@ -26,7 +26,7 @@ namespace UnityEngine
 		/// <summary>
 		/// Runs the action at the start of the next frame, as an SDK's callback arrives.
 		/// </summary>
-		public static void Later(Action action) { s_later.Add(action); }
+		internal static void Later(Action action) { s_later.Add(action); }
 
 		/// <summary>
 		/// One frame: queued callbacks, Start before the first Update, Update, then the coroutines.
