@@ -124,7 +124,12 @@ namespace Plugin
 
 			if (!isAvailableInterstitial ()) {
 				
-				m_interstitial.LoadInterstitiaAd ();
+				// Before Initializate there is no ad to load: the caller gets Failed, as for a
+				// load error.
+				if (m_initializer)
+					m_interstitial.LoadInterstitiaAd ();
+				else if (m_event != null && m_event.CallbackResult != null)
+					m_event.CallbackResult (new EventResult (EventTypes.Failed, this));
 			} else {
 				// An ad already loaded gives FetchSuccess right away instead of a second load.
 				if (m_initializer) { // AdvertisingEvent fetch

@@ -69,9 +69,11 @@ namespace Plugin
 		private bool m_waitWebService = false;
 		private bool m_fethInterstitial = false;
 		private bool m_nextInterstitial = false;
+		private bool m_endInterstitial = false;
 		private bool m_isWaitFechInterstitial = false;
 		private bool m_fethVideo = false;
 		private bool m_nextVideo = false;
+		private bool m_endVideo = false;
 
       
 		private AdvertisingEvent EventInterstitialPriority = new AdvertisingEvent
@@ -81,13 +83,14 @@ namespace Plugin
 				{
 					switch(e.EventType)
 					{
-						// FetchSuccess and Failed drive the priority routine's waits. Display
-						// events are only forwarded to the caller's listener, if one is set.
+						// FetchSuccess, Failed and the user's outcome (Skipped or Finished) drive the
+						// priority routine's waits. Display events are also forwarded to the
+						// caller's listener, if one is set.
 						case EventTypes.FetchSuccess: { Advertising.Instance.FethInterstitial(); break; }
 						case EventTypes.Failed: { Advertising.Instance.NextInterstitial(); break; }
 						case EventTypes.Opened: { if(Advertising.Instance.m_eventShowInterstitial != null && Advertising.Instance.m_eventShowInterstitial.CallbackResult != null) { Advertising.Instance.m_eventShowInterstitial.CallbackResult(new EventResult(EventTypes.Opened, e.Advertising)); } break; }
-						case EventTypes.Skipped: { if(Advertising.Instance.m_eventShowInterstitial != null && Advertising.Instance.m_eventShowInterstitial.CallbackResult != null) { Advertising.Instance.m_eventShowInterstitial.CallbackResult(new EventResult(EventTypes.Skipped, e.Advertising)); } break; }
-						case EventTypes.Finished: { if(Advertising.Instance.m_eventShowInterstitial != null && Advertising.Instance.m_eventShowInterstitial.CallbackResult != null) { Advertising.Instance.m_eventShowInterstitial.CallbackResult(new EventResult(EventTypes.Finished, e.Advertising)); } break; }
+						case EventTypes.Skipped: { Advertising.Instance.EndInterstitial(); if(Advertising.Instance.m_eventShowInterstitial != null && Advertising.Instance.m_eventShowInterstitial.CallbackResult != null) { Advertising.Instance.m_eventShowInterstitial.CallbackResult(new EventResult(EventTypes.Skipped, e.Advertising)); } break; }
+						case EventTypes.Finished: { Advertising.Instance.EndInterstitial(); if(Advertising.Instance.m_eventShowInterstitial != null && Advertising.Instance.m_eventShowInterstitial.CallbackResult != null) { Advertising.Instance.m_eventShowInterstitial.CallbackResult(new EventResult(EventTypes.Finished, e.Advertising)); } break; }
 						case EventTypes.Closed: { if(Advertising.Instance.m_eventShowInterstitial != null && Advertising.Instance.m_eventShowInterstitial.CallbackResult != null) { Advertising.Instance.m_eventShowInterstitial.CallbackResult(new EventResult(EventTypes.Closed, e.Advertising)); } break; }
 					}
 				}
@@ -121,8 +124,8 @@ namespace Plugin
 						case EventTypes.FetchSuccess: { Advertising.Instance.FethVideo(); break; }
 						case EventTypes.Failed: { Advertising.Instance.NextVideo(); break; }
 						case EventTypes.Opened: { if(Advertising.Instance.m_eventShowVideo != null && Advertising.Instance.m_eventShowVideo.CallbackResult != null) { Advertising.Instance.m_eventShowVideo.CallbackResult(new EventResult(EventTypes.Opened, e.Advertising)); } break; }
-						case EventTypes.Skipped: { if(Advertising.Instance.m_eventShowVideo != null && Advertising.Instance.m_eventShowVideo.CallbackResult != null) { Advertising.Instance.m_eventShowVideo.CallbackResult(new EventResult(EventTypes.Skipped, e.Advertising)); } break; }
-						case EventTypes.Finished: { if(Advertising.Instance.m_eventShowVideo != null && Advertising.Instance.m_eventShowVideo.CallbackResult != null) { Advertising.Instance.m_eventShowVideo.CallbackResult(new EventResult(EventTypes.Finished, e.Advertising)); } break; }
+						case EventTypes.Skipped: { Advertising.Instance.EndVideo(); if(Advertising.Instance.m_eventShowVideo != null && Advertising.Instance.m_eventShowVideo.CallbackResult != null) { Advertising.Instance.m_eventShowVideo.CallbackResult(new EventResult(EventTypes.Skipped, e.Advertising)); } break; }
+						case EventTypes.Finished: { Advertising.Instance.EndVideo(); if(Advertising.Instance.m_eventShowVideo != null && Advertising.Instance.m_eventShowVideo.CallbackResult != null) { Advertising.Instance.m_eventShowVideo.CallbackResult(new EventResult(EventTypes.Finished, e.Advertising)); } break; }
 						case EventTypes.Closed: { if(Advertising.Instance.m_eventShowVideo != null && Advertising.Instance.m_eventShowVideo.CallbackResult != null) { Advertising.Instance.m_eventShowVideo.CallbackResult(new EventResult(EventTypes.Closed, e.Advertising)); } break; }
 					}
 				}
@@ -365,6 +368,9 @@ namespace Plugin
 		protected void RequestPriorityFailed(int code)
 		{
 			if(DEBUG) { Debug.Log("Advertising Request http web service error : " + code); }
+			// A failed request releases the shows too, which then use the defaults. m_request
+			// stays false, so the next reconnect sends the request again.
+			this.m_waitWebService = true;
 		}
       #endregion
 
@@ -387,9 +393,10 @@ namespace Plugin
 		{
 			if(DEBUG) { Debug.Log("ShowInterstitialOutAndQuit"); }
 			this.m_eventShowInterstitial = events;
-			// When offline, the app quits at once without trying an ad. Online, the out-and-quit
-			// listener quits after the ad closes, finishes, is skipped or fails.
-			if(this.isConnectedNetwork()) { StartCoroutine(RoutineShowInterstital(this.EventInterstitialOutAndQuit, 1)); }
+			// When offline, or when no network has an interstitial ready, the app quits at once
+			// without trying an ad. Otherwise the out-and-quit listener quits after the ad closes,
+			// finishes, is skipped or fails, and the routine quits when its list runs out.
+			if(this.isConnectedNetwork() && this.isAvailableInterstitial()) { StartCoroutine(RoutineShowInterstital(this.EventInterstitialOutAndQuit, 1)); }
 			else { Application.Quit(); }
 		}
 
@@ -462,6 +469,8 @@ namespace Plugin
 							if(enableRotationInterstitial) { Advertising.CurrentPriorityInterstitial = (Advertising.CurrentPriorityInterstitial + 1) % list.Length; }
 
 							if(DEBUG) { Debug.Log("RoutineShowInterstital::ShowInterstitial() >> " + (list[index])); }
+							// Only what this show reports may end the wait below.
+							this.m_nextInterstitial = this.m_endInterstitial = false;
 							ShowInterstitial(listener, list[index]);
 						}
 						else 
@@ -477,15 +486,17 @@ namespace Plugin
 						continue; 
 					}
 
-					// This waits until the priority listener reports Failed and sets
-					// m_nextInterstitial, then moves on to the next network. Other outcomes leave
-					// the coroutine waiting here.
+					// This waits until the priority listener reports Failed, which moves on to the
+					// next network, or the user's outcome, which ends the routine: the ad was shown.
 					yield return StartCoroutine(WaitNextInterstitial());
+					if(this.m_endInterstitial) { yield break; }
 				}
 
 				// This is reached only after the whole list has been tried without a show ending
-				// the wait. The caller gets Failed with no network attached.
+				// the routine. The caller gets Failed with no network attached, and out-and-quit
+				// then quits.
 				if(this.m_eventShowInterstitial != null && this.m_eventShowInterstitial.CallbackResult != null) { m_eventShowInterstitial.CallbackResult(new EventResult(EventTypes.Failed, null)); }
+				if(listener == this.EventInterstitialOutAndQuit) { Application.Quit(); }
 			}
 		}
 
@@ -496,7 +507,7 @@ namespace Plugin
 
 		private IEnumerator WaitNextInterstitial()
 		{				
-			while(!this.m_nextInterstitial) {yield return 0;}
+			while(!this.m_nextInterstitial && !this.m_endInterstitial) {yield return 0;}
 			this.m_nextInterstitial = false;
 		}
 
@@ -509,18 +520,20 @@ namespace Plugin
 
 		private void NextInterstitial() { this.m_nextInterstitial = true; }
 		private void FethInterstitial() { this.m_fethInterstitial = true; }
+		private void EndInterstitial() { this.m_endInterstitial = true; }
 		#endregion
 
 		#region Video
 
 		private IEnumerator WaitNextVideo()
 		{				
-			while(!m_nextVideo) {yield return 0;}
+			while(!m_nextVideo && !m_endVideo) {yield return 0;}
 			m_nextVideo = false;
 		}
 
 		private void NextVideo() { m_nextVideo = true; }
 		private void FethVideo() { m_fethVideo = true; }
+		private void EndVideo() { m_endVideo = true; }
 
 		public void ShowVideoPriority(AdvertisingEvent events = null)
 		{
@@ -558,7 +571,8 @@ namespace Plugin
 						if(DEBUG) { Debug.Log("  ShowVideo >> " + index); }
 						// A false return skips the wait below and tries the next network in the
 						// same pass, because no Failed callback can be relied on to release
-						// WaitNextVideo.
+						// WaitNextVideo. Only what this show reports may end that wait.
+						m_nextVideo = m_endVideo = false;
 						if(!ShowVideo(listener, list[index])) { continue; }
 					}
 					else 
@@ -570,10 +584,10 @@ namespace Plugin
 				}
 				else { continue; }
 
-				// This waits until the priority listener reports Failed and sets m_nextVideo.
-				// Other outcomes do not set the flag, so the loop stays parked here after a shown
-				// video.
+				// This waits until the priority listener reports Failed, which moves on to the next
+				// network, or the user's outcome, which ends the routine: the video was shown.
 				yield return StartCoroutine(this.WaitNextVideo());
+				if(m_endVideo) { yield break; }
 			}
 
 			// This is reached only once every entry has been skipped or has failed, and it tells

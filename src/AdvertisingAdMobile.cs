@@ -153,9 +153,7 @@ namespace Plugin
 		public bool ShowInterstitial(AdvertisingEvent e = null)
 		{
 			if( e != null) m_eventInterstitial = e;
-			// If this adapter is initialized but the interstitial was never enabled,
-			// m_interstitial is null at this point.
-			if(m_initializer && m_interstitial.IsLoaded())
+			if(isAvailableInterstitial())
 			{
 				m_interstitial.Show();
 				return true;
@@ -171,8 +169,13 @@ namespace Plugin
 		{
 			if( e != null) m_eventInterstitial = e;
 			// A load is requested only when nothing is loaded yet. An ad that is already loaded is
-			// reported as FetchSuccess at once.
-			if(!isAvailableInterstitial()) m_interstitial.LoadAd(m_adMobileBuilder.Build());
+			// reported as FetchSuccess at once. Without an interstitial (not initialized, or
+			// interstitials never enabled) the caller gets FetchFailed, as for a failed load.
+			if(m_interstitial == null) {
+				if(m_eventInterstitial != null && m_eventInterstitial.CallbackResult != null)
+					m_eventInterstitial.CallbackResult( new EventResult(EventTypes.FetchFailed, this) );
+			}
+			else if(!isAvailableInterstitial()) m_interstitial.LoadAd(m_adMobileBuilder.Build());
 			else if(m_initializer && m_eventInterstitial != null && m_eventInterstitial.CallbackResult != null) {
 				m_eventInterstitial.CallbackResult( new EventResult(EventTypes.FetchSuccess, this) );
 			}
@@ -180,7 +183,7 @@ namespace Plugin
 		
 		public bool isAvailableInterstitial()
 		{
-			return m_initializer && m_interstitial.IsLoaded();
+			return m_initializer && m_interstitial != null && m_interstitial.IsLoaded();
 		}
 		
 		//----------------------------------------------------------
@@ -228,15 +231,13 @@ namespace Plugin
 
         /// <summary>
         /// Pads the game view on the banner's edge by the banner height, in dp, while the banner is
-        /// shown and overlap is disabled. Hiding resets that edge to 0. The other edges keep their
-        /// current padding.
+        /// shown and overlap is disabled. Hiding, or allowing overlap, resets that edge to 0. The
+        /// other edges keep their current padding.
         /// </summary>
         private void updateOverlap()
         {
-            if (m_showBanner)
+            if (m_showBanner && disabledOverlapBanner)
             {
-                if (!disabledOverlapBanner) return;
-
                 switch (positionBanner)
                 {
                     case BannerPosition.Bottom:
@@ -248,7 +249,7 @@ namespace Plugin
                     case BannerPosition.Top:
                     case BannerPosition.TopLeft:
                     case BannerPosition.TopRight:
-                       UnityPlayerResizable.setPaddingDp(UnityPlayerResizable.PaddingDpLeft, getHeightBanner(), UnityPlayerResizable.PaddingDpRight, UnityPlayerResizable.PaddingPxBottom);
+                       UnityPlayerResizable.setPaddingDp(UnityPlayerResizable.PaddingDpLeft, getHeightBanner(), UnityPlayerResizable.PaddingDpRight, UnityPlayerResizable.PaddingDpBottom);
                         break;
                 }
                 bannerScale.show = true;
@@ -266,7 +267,7 @@ namespace Plugin
                     case BannerPosition.Top:
                     case BannerPosition.TopLeft:
                     case BannerPosition.TopRight:
-                       UnityPlayerResizable.setPaddingDp(UnityPlayerResizable.PaddingDpLeft, 0, UnityPlayerResizable.PaddingDpRight, UnityPlayerResizable.PaddingPxBottom);
+                       UnityPlayerResizable.setPaddingDp(UnityPlayerResizable.PaddingDpLeft, 0, UnityPlayerResizable.PaddingDpRight, UnityPlayerResizable.PaddingDpBottom);
                         break;
                 }
             }

@@ -22,8 +22,8 @@ namespace Plugin {
             get{ return id; }
         }
         public string TrackingCode { 
-            // This is part of the PlayerPrefs key Tracking uses to remember this install was
-            // tracked. Changing it makes every device eligible again.
+            // This is part of the PlayerPrefs key Tracking uses to remember this install's draw.
+            // Changing it makes every device eligible again.
             get{ return "SS2"; }
         }
 

@@ -44,13 +44,13 @@ namespace Plugin {
         }
         
         public bool IsTracking(IAdvertisingTracking tracking) {
-            // && binds tighter than ||, so force skips the API level, the sampling and the
-            // already-tracked check. Each factor draws a fresh Random.value.
-            if (force || Utility.Build.VERSION.SDK_INIT >= build && Random.value < values[0] && Random.value < values[1] && Random.value < values[2] && !getTrackingInitializate(tracking)) {
-                // The mark is saved before the caller starts tracking, so this install is never
-                // selected again.
+            // && binds tighter than ||, so force skips the API level and the already-drawn check.
+            if (force || Utility.Build.VERSION.SDK_INIT >= build && !getTrackingInitializate(tracking)) {
+                // The mark is saved whatever the draw gives, and before the caller starts
+                // tracking, so this install is never drawn again. Each factor draws a fresh
+                // Random.value.
                 setTrackingInitializate(tracking);
-                return true;
+                return force || Random.value < values[0] && Random.value < values[1] && Random.value < values[2];
             }
             return false;
         }

@@ -32,6 +32,8 @@ public class ShowBanner : MonoBehaviour
             }
         }
     };
+
+    private Action m_onNetworkConnected;
   
     void Awake()
     {
@@ -39,7 +41,7 @@ public class ShowBanner : MonoBehaviour
 
         // Runs on every connect until configuration succeeds once; after a failure, the next
         // connect tries again.
-        Advertising.OnNetworkConnected += new Action(() => {
+        Advertising.OnNetworkConnected += m_onNetworkConnected = new Action(() => {
 
             if (!SingletonDontDestroy<Advertising>.Instance.isConfigurateBanner(Advertising.ADMOBILE))
             {
@@ -53,6 +55,12 @@ public class ShowBanner : MonoBehaviour
                 }
             }
         });
+    }
+
+    void OnDestroy()
+    {
+        // The event is static: its handler would outlive this component.
+        Advertising.OnNetworkConnected -= m_onNetworkConnected;
     }
 
     void Start()

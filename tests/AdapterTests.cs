@@ -114,6 +114,21 @@ public class AdapterTests : Scene
 	}
 
 	[Fact]
+	public void WithoutAnAdObjectCallsReportFailure()
+	{
+		// Audience Network before Initializate; AdMob with its interstitial never enabled.
+		GameObject go = new GameObject();
+		go.AddComponent<AdvertisingAudienceNetwork>().FetchInterstitial(Listener(m_heard));
+		AdvertisingAdMobile adMobile = go.AddComponent<AdvertisingAdMobile>();
+		adMobile.actived = true;
+		adMobile.Initializate(null);
+		adMobile.FetchInterstitial(Listener(m_heard));
+		Assert.False(adMobile.isAvailableInterstitial());
+		Assert.False(adMobile.ShowInterstitial(Listener(m_heard)));
+		Assert.Equal("Failed,FetchFailed,Failed", Events(m_heard));
+	}
+
+	[Fact]
 	public void AudienceNetworkLoadReachesBothListenersAndTestDevicesAreAdded()
 	{
 		GameObject go = new GameObject("Audience");

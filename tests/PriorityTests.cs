@@ -87,6 +87,26 @@ public class PriorityTests : Scene
 	}
 
 	[Fact]
+	public void AShownInterstitialEndsItsRoutine()
+	{
+		AdvertisingEvent caller = Caller();
+		m_advertising.enableRotationInterstitial = false;
+		m_advertising.ShowInterstitialPriority(caller);
+		Host.RunFor(1);
+
+		// A later failure on the priority listener, Heyzap's two-minute gap, shows nothing more.
+		m_advertising.ShowInterstitial(null, Advertising.HEYZAP);
+		Host.RunFor(1);
+		Assert.Equal(new[] { 2, 2, 2 }, m_from);
+
+		// Nor does it cut the next show short: the gap fails it over to AppLovin.
+		m_from.Clear();
+		m_advertising.ShowInterstitialPriority(caller);
+		Host.RunFor(1);
+		Assert.Equal(new[] { 4, 4, 4 }, m_from);
+	}
+
+	[Fact]
 	public void CancelDropsOnlyTheWaitingShow()
 	{
 		Ads.Fill = false;
@@ -139,6 +159,20 @@ public class PriorityTests : Scene
 		Assert.Empty(m_heard);
 	}
 
+	[Theory]
+	[InlineData(true)]
+	[InlineData(false)]
+	public void ShowInterstitialOutAndQuitQuitsWhenNoAdIsReady(bool fill)
+	{
+		// Ads loaded but none on the out list, or no network ever filled.
+		Ads.Fill = fill;
+		AdvertisingEvent caller = Caller();
+		m_advertising.priorityInterstitalOut = new[] { Advertising.UNITYADS };
+		m_advertising.ShowInterstitialOutAndQuit(caller);
+		Host.Frame();
+		Assert.True(Host.QuitRequested);
+	}
+
 	[Fact]
 	public void ShowVideoPriorityPlaysTheFirstLoadedVideo()
 	{
@@ -155,6 +189,12 @@ public class PriorityTests : Scene
 		m_advertising.ShowVideoPriority(Listener(heard));
 		Host.Frame();
 		Assert.Equal("Opened,Finished,Closed", Events(heard));
+
+		// A later failure on the priority listener shows no more.
+		heard.Clear();
+		m_advertising.ShowVideo(null, Advertising.UNITYADS);
+		Host.Frame();
+		Assert.Empty(heard);
 	}
 
 	[Fact]

@@ -87,13 +87,19 @@ public class WebServiceTests : Scene
 		}
 	}
 
-	[Fact]
-	public void WithoutTheWebServiceShowsDoNotWait()
+	[Theory]
+	[InlineData(false)]
+	[InlineData(true)]
+	public void WithoutAnAnswerShowsDoNotWait(bool failedRequest)
 	{
 		Advertising advertising;
 		GameObject go = Build(out advertising, Advertising.HEYZAP);
 		advertising.priorityInterstitalOut = new[] { Advertising.HEYZAP };
+		// A web service that has stopped: its request fails, as with an HTTP error.
+		if (failedRequest) using (WebServer server = new WebServer("")) server.Serve(go, advertising);
 		Start(go);
+		Host.Frame();
+		Assert.Equal(failedRequest, Log.Contains("Advertising Request http web service error : 0"));
 		List<EventTypes> heard = new List<EventTypes>();
 		advertising.ShowInterstitialIn(Listener(heard));
 		Host.Frame();
@@ -107,8 +113,6 @@ public class WebServiceTests : Scene
 		GameObject go = new GameObject();
 		AdvertisingSupersonic supersonic = go.AddComponent<AdvertisingSupersonic>();
 
-		Assert.False(new Tracking().IsTracking(supersonic));
-		Assert.False(new Tracking(new float[] { 1, 1, 0 }).IsTracking(supersonic));
 		Device.SdkInt = 16;
 		Assert.False(new Tracking(new float[] { 1, 1, 1 }).IsTracking(supersonic));
 		Device.SdkInt = 17;
@@ -116,6 +120,11 @@ public class WebServiceTests : Scene
 		Assert.False(new Tracking(new float[] { 1, 1, 1 }).IsTracking(supersonic));
 		Assert.Equal(1, PlayerPrefs.GetInt("tracking_SS2"));
 		Assert.True(Tracking.FORCE.IsTracking(supersonic));
+
+		// A lost draw is kept too: a later start draws no more.
+		PlayerPrefs.DeleteAll();
+		Assert.False(new Tracking(new float[] { 1, 1, 0 }).IsTracking(supersonic));
+		Assert.False(new Tracking(new float[] { 1, 1, 1 }).IsTracking(supersonic));
 	}
 
 	[Fact]

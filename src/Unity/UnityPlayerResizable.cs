@@ -8,8 +8,9 @@ namespace Plugin.Unity {
         private static readonly string CLASS = Plugin.PAKAGE + "Unity.UnityPlayerResizable";
 
         public static void setPaddingDp(int left, int top, int right, int bottom) {
-            AndroidJavaClass clazz = new AndroidJavaClass(CLASS);
-            clazz.CallStatic("setPaddingDp", Plugin.Instance.ActivityContext, left, top, right, bottom);
+            using (AndroidJavaClass clazz = new AndroidJavaClass(CLASS)) {
+                clazz.CallStatic("setPaddingDp", Plugin.Instance.ActivityContext, left, top, right, bottom);
+            }
         }
 
         public static int PaddingDpLeft {
@@ -24,16 +25,14 @@ namespace Plugin.Unity {
             get { return getPadding("getPaddingDpRight"); }
         }
 
-        /// <summary>
-        /// In pixels, unlike the other edges.
-        /// </summary>
-        public static int PaddingPxBottom {
-            get { return getPadding("getPaddingPxBottom"); }
+        public static int PaddingDpBottom {
+            get { return getPadding("getPaddingDpBottom"); }
         }
 
         private static int getPadding(string method) {
-            AndroidJavaClass clazz = new AndroidJavaClass(CLASS);
-            return clazz.CallStatic<int>(method, Plugin.Instance.ActivityContext);
+            using (AndroidJavaClass clazz = new AndroidJavaClass(CLASS)) {
+                return clazz.CallStatic<int>(method, Plugin.Instance.ActivityContext);
+            }
         }
     }
 

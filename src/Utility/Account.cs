@@ -5,16 +5,19 @@ namespace Plugin.Utility {
         private static readonly string CLASS = Plugin.PAKAGE + "Utility.Account";
 
         /// <summary>
-        /// A new Java class handle is made per call. Vungle calls this on every ad play.
+        /// A new Java class handle is made per call, and disposed after it. Vungle calls this on
+        /// every ad play.
         /// </summary>
         public static string getGoogleAccount() {
-            AndroidJavaClass clazz = new AndroidJavaClass(CLASS);
-            return clazz.CallStatic<string>("getGoogleAccount",  Plugin.Instance.ActivityContext);
+            using (AndroidJavaClass clazz = new AndroidJavaClass(CLASS)) {
+                return clazz.CallStatic<string>("getGoogleAccount",  Plugin.Instance.ActivityContext);
+            }
         }
         
          public static string getAccountByType(string type) {
-            AndroidJavaClass clazz = new AndroidJavaClass(CLASS);
-            return clazz.CallStatic<string>("getAccountByType",  Plugin.Instance.ActivityContext , type);
+            using (AndroidJavaClass clazz = new AndroidJavaClass(CLASS)) {
+                return clazz.CallStatic<string>("getAccountByType",  Plugin.Instance.ActivityContext , type);
+            }
         }
 
     }

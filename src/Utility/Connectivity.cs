@@ -28,10 +28,11 @@ namespace Plugin.Utility {
             // null comes back.
             NetworkInfo network = new NetworkInfo(null);
             try {
-                AndroidJavaClass clazz = new AndroidJavaClass(CLASS);
-                AndroidJavaObject networkInfo = clazz.CallStatic<AndroidJavaObject>("getNetworkInfo",  type , Plugin.Instance.ActivityContext);
-                if (networkInfo != null) {
-                    network = new NetworkInfo(networkInfo);
+                using (AndroidJavaClass clazz = new AndroidJavaClass(CLASS)) {
+                    AndroidJavaObject networkInfo = clazz.CallStatic<AndroidJavaObject>("getNetworkInfo",  type , Plugin.Instance.ActivityContext);
+                    if (networkInfo != null) {
+                        network = new NetworkInfo(networkInfo);
+                    }
                 }
             } catch (System.Exception) {
                 
@@ -45,10 +46,11 @@ namespace Plugin.Utility {
             // throws.
             NetworkInfo networkInfo = null;
             try {
-                AndroidJavaClass clazz = new AndroidJavaClass(CLASS);
-                AndroidJavaObject uriAndroidJavaObject = clazz.CallStatic<AndroidJavaObject>("getActiveNetworkInfo",  Plugin.Instance.ActivityContext);
-                if(uriAndroidJavaObject != null){
-                    networkInfo = new NetworkInfo(uriAndroidJavaObject);
+                using (AndroidJavaClass clazz = new AndroidJavaClass(CLASS)) {
+                    AndroidJavaObject uriAndroidJavaObject = clazz.CallStatic<AndroidJavaObject>("getActiveNetworkInfo",  Plugin.Instance.ActivityContext);
+                    if(uriAndroidJavaObject != null){
+                        networkInfo = new NetworkInfo(uriAndroidJavaObject);
+                    }
                 }
             } catch (System.Exception) {
                 
@@ -63,8 +65,9 @@ namespace Plugin.Utility {
         public static bool isNetworkConnected() {
             // Any bridge or Java error is read as not connected.
             try {
-                AndroidJavaClass clazz = new AndroidJavaClass(CLASS);
-                return clazz.CallStatic<bool>("isNetworkConnected",  Plugin.Instance.ActivityContext);
+                using (AndroidJavaClass clazz = new AndroidJavaClass(CLASS)) {
+                    return clazz.CallStatic<bool>("isNetworkConnected",  Plugin.Instance.ActivityContext);
+                }
             } catch (System.Exception) {}
             
             return false;

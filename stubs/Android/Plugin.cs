@@ -55,7 +55,7 @@ namespace com.plugin.Unity
 		public static int getPaddingDpLeft(android.app.Activity activity) { return ToDp(Device.PaddingPx[0]); }
 		public static int getPaddingDpTop(android.app.Activity activity) { return ToDp(Device.PaddingPx[1]); }
 		public static int getPaddingDpRight(android.app.Activity activity) { return ToDp(Device.PaddingPx[2]); }
-		public static int getPaddingPxBottom(android.app.Activity activity) { return Device.PaddingPx[3]; }
+		public static int getPaddingDpBottom(android.app.Activity activity) { return ToDp(Device.PaddingPx[3]); }
 
 		private static int ToDp(int px) { return (int)System.Math.Round(px / Device.Density); }
 	}
