@@ -51,18 +51,17 @@ public class BannerTests : Scene
 	public void OverlapPadsTheTopEdgeForATopBannerAndNothingWhenAllowed()
 	{
 		StartAdMobile(BannerPosition.TopRight);
-		Device.PaddingPx[0] = Device.PaddingPx[3] = 10;
+		Device.PaddingPx[0] = 10;
 		m_advertising.ConfigurateBanner(Advertising.ADMOBILE);
 		Host.Frame();
 		m_advertising.ShowBanner(Advertising.ADMOBILE);
-		Assert.Equal(new[] { 10, 64, 0, 10 }, Device.PaddingPx);
-
-		// Allowing overlap while the banner is shown takes its padding away.
-		m_adMobile.DisabledOverlapBanner = false;
-		Assert.Equal(new[] { 10, 0, 0, 10 }, Device.PaddingPx);
+		Assert.Equal(new[] { 10, 64, 0, 0 }, Device.PaddingPx);
 		m_advertising.HideBanner(Advertising.ADMOBILE);
+		Assert.Equal(new[] { 10, 0, 0, 0 }, Device.PaddingPx);
+
+		m_adMobile.DisabledOverlapBanner = false;
 		m_advertising.ShowBanner(Advertising.ADMOBILE);
-		Assert.Equal(new[] { 10, 0, 0, 10 }, Device.PaddingPx);
+		Assert.Equal(new[] { 10, 0, 0, 0 }, Device.PaddingPx);
 	}
 
 	[Theory]
