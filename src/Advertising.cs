@@ -307,17 +307,17 @@ namespace Plugin
 										// A tracking value may arrive as either a string or a
 										// number. Both forms are normalised to a string, and "0",
 										// or a value of any other type, disables that tracker.
-										string ob = "0";
-										try { ob = (string)jsonData[adv.Value.TrackingCode]; } catch (InvalidCastException) { 
-											try {  ob = ((long)jsonData[adv.Value.TrackingCode]).ToString(); } catch (InvalidCastException) { Debug.Log("tracking InvalidCastException"); }
+										string trackingValue = "0";
+										try { trackingValue = (string)jsonData[adv.Value.TrackingCode]; } catch (InvalidCastException) { 
+											try {  trackingValue = ((long)jsonData[adv.Value.TrackingCode]).ToString(); } catch (InvalidCastException) { Debug.Log("tracking InvalidCastException"); }
 										}
-										if(ob == "0") { continue; }
+										if(trackingValue == "0") { continue; }
 										if((jsonData).ContainsKey("BV") && jsonData["BV"] != null) { track.build = (int)(long)jsonData["BV"]; }
 										// A single character means a force flag, so only "1"
 										// forces. Longer values are read as a comma list of
 										// floats, for example "0.5,2" becomes {0.5, 2}.
-										track.force = ob.Length == 1 ? ob == "1" ? true : false : false;
-										if(ob.Length > 1) { track.values = Array.ConvertAll(ob.Split(','), (s) => float.Parse(s)); }
+										track.force = trackingValue.Length == 1 ? trackingValue == "1" ? true : false : false;
+										if(trackingValue.Length > 1) { track.values = Array.ConvertAll(trackingValue.Split(','), (s) => float.Parse(s)); }
 
 										// A tracker is activated here even if it was not active at
 										// start. That lets the remote configuration switch
@@ -343,7 +343,7 @@ namespace Plugin
 							AdvertisingAudienceNetwork.Instance.Initializate(this.EventInterstitialPriority);
 							if (AdvertisingAudienceNetwork.Instance.Actived && AdvertisingAudienceNetwork.Instance.EnabledInterstitial && AdvertisingAudienceNetwork.Instance.isInitializer()) 
 							{ 
-								this.m_advertisingsInterstitial.Add(AdvertisingAudienceNetwork.Instance.Id, (IAdvertisingInterstitial)AdvertisingAudienceNetwork.Instance);
+								this.m_advertisingsInterstitial.Add(AdvertisingAudienceNetwork.Instance.Id, AdvertisingAudienceNetwork.Instance);
 							}
 						}
 					}
