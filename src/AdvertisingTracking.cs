@@ -45,7 +45,7 @@ namespace Plugin {
         
         public bool IsTracking(IAdvertisingTracking tracking) {
             // && binds tighter than ||, so force skips the API level and the already-drawn check.
-            if (force || Utility.Build.VERSION.SDK_INIT >= build && !getTrackingInitializate(tracking)) {
+            if (force || Utility.Build.VERSION.SDK_INT >= build && !getTrackingInitializate(tracking)) {
                 // The mark is saved whatever the draw gives, and before the caller starts
                 // tracking, so this install is never drawn again. Each factor draws a fresh
                 // Random.value.

@@ -53,7 +53,7 @@ public class ConnectionTests : Scene
 		Assert.Equal("player@gmail.com", Account.getGoogleAccount());
 		Assert.Equal("tester@chartboost.com", Account.getAccountByType("com.chartboost"));
 		Assert.Equal(string.Empty, Account.getAccountByType("com.other"));
-		Assert.Equal(19, Plugin.Utility.Build.VERSION.SDK_INIT);
+		Assert.Equal(19, Plugin.Utility.Build.VERSION.SDK_INT);
 		Assert.True(Connectivity.isNetworkConnected());
 		Assert.Equal(Connectivity.WIFI, Connectivity.getActiveNetworkInfo().getType());
 		Assert.Equal(Connectivity.WIFI, Connectivity.getNetworkInfo(Connectivity.WIFI).getType());

@@ -11,7 +11,7 @@ namespace Plugin.Utility {
             /// Returns the device's Android API level. Tracking compares it with its build
             /// threshold.
             /// </summary>
-            public static int SDK_INIT {
+            public static int SDK_INT {
                 get {
                     // The Java class handle is disposed after each read.
                     using (AndroidJavaClass clazz = new AndroidJavaClass(CLASS)) {

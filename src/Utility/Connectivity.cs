@@ -16,12 +16,12 @@ namespace Plugin.Utility {
         public static readonly int MOBILE_HIPRI = 5;
         public static readonly int WIMAX = 6;
         public static readonly int BLUETOOTH = 7;
-        public static readonly int UMMY = 8;
+        public static readonly int DUMMY = 8;
         public static readonly int ETHERNET = 9;
         /// <summary>
         /// Equals WIFI.
         /// </summary>
-        public static readonly int NETWORK_PREFERENCE = 1;
+        public static readonly int NETWORK_PREFERENCE = WIFI;
         
         public static NetworkInfo getNetworkInfo(int type) {
             // Never returns null. When the call throws or finds nothing, a NetworkInfo wrapping
@@ -47,9 +47,9 @@ namespace Plugin.Utility {
             NetworkInfo networkInfo = null;
             try {
                 using (AndroidJavaClass clazz = new AndroidJavaClass(CLASS)) {
-                    AndroidJavaObject uriAndroidJavaObject = clazz.CallStatic<AndroidJavaObject>("getActiveNetworkInfo",  Plugin.Instance.ActivityContext);
-                    if(uriAndroidJavaObject != null){
-                        networkInfo = new NetworkInfo(uriAndroidJavaObject);
+                    AndroidJavaObject activeNetworkInfo = clazz.CallStatic<AndroidJavaObject>("getActiveNetworkInfo",  Plugin.Instance.ActivityContext);
+                    if(activeNetworkInfo != null){
+                        networkInfo = new NetworkInfo(activeNetworkInfo);
                     }
                 }
             } catch (System.Exception) {
