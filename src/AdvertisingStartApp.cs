@@ -2,7 +2,7 @@ using UnityEngine;
 
 namespace Plugin {
     /// <summary>
-    /// Unity Ads for interstitials only. The StartApp SDK reports load and display results back
+    /// StartApp for interstitials only. The StartApp SDK reports load and display results back
     /// into this object through the listener methods below.
     /// </summary>
     [RequireComponent(typeof(Advertising))]
